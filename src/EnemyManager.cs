@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Handles enemy spawning and prompts respective enemies spawning from a pool.
+/// </summary>
+public class EnemyManager : Singleton<EnemyManager>
+{
+	public delegate void SpawnEnemies(int randomValue);
+
+	public SpawnEnemies spawnEnemies;
+	private bool isPlayerAlive = true;
+
+	private void Awake () { }
+
+	private void OnDestroy()
+	{
+		_ = Singleton<PlayerManager>.HasInstance;
+	}
+
+
+	private void OnPlayerDeath () => isPlayerAlive = false;
+
+	private void OnPlayerLive () => isPlayerAlive = true;
+
+	private void PromptSpawners()
+	{
+		if (spawnEnemies != null)
+		{
+
+			// Gives each spawner a value in 0..99 for prefab choice.
+			int tempRandom = (int)(Random.value * 100f);
+			spawnEnemies.Invoke(tempRandom);
+		}
+	}
+
+	private void Update()
+	{
+		// Spawners are prompted every frame; their own cooldowns limit the rate.
+		if (isPlayerAlive)
+			PromptSpawners();
+	}
+}
