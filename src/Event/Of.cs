@@ -8,6 +8,10 @@ namespace Event {
         void OnEvent(T arg);
     }
     /// <summary>
+    /// An IAction&lt;T&gt; that ExecuteEvents can reach on its object.
+    /// </summary>
+    public interface ILocalAction<T> : IAction<T>, IEventSystemHandler { }
+    /// <summary>
     /// Each event type T has its own static global channel.
     /// </summary>
     public static class Of<T>
