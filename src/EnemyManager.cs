@@ -10,11 +10,19 @@ public class EnemyManager : Singleton<EnemyManager>
 	public SpawnEnemies spawnEnemies;
 	private bool isPlayerAlive = true;
 
-	private void Awake () { }
+	private void Awake ()
+	{
+		Singleton<PlayerManager>.I.playerDeath += OnPlayerDeath;
+		Singleton<PlayerManager>.I.playerLive += OnPlayerLive;
+	}
 
 	private void OnDestroy()
 	{
-		_ = Singleton<PlayerManager>.HasInstance;
+		if (Singleton<PlayerManager>.HasInstance)
+		{
+			Singleton<PlayerManager>.I.playerDeath -= OnPlayerDeath;
+			Singleton<PlayerManager>.I.playerLive -= OnPlayerLive;
+		}
 	}
 
 
