@@ -26,7 +26,7 @@ public class PlayerManager : Singleton<PlayerManager>
 	{
 		// Reread each frame so the best score matches PlayerPrefs.
 		maxKills = PlayerPrefs.GetInt(MAX_KILLS, 0);
-		if (unit != null && playerLive != null)
+		if (unit != null && unit.GetComponent<Health>().alive && playerLive != null)
 		{
 			playerLive.Invoke();
 		}
