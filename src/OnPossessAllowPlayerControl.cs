@@ -17,6 +17,7 @@ public class OnPossessAllowPlayerControl :
 	{
 		GetComponent<BasicWeapon>().owner = Allegiance.Ownership.PLAYER;
 		Singleton<PlayerManager>.I.unit = GetComponent<UnitController>();
+		GetComponent<EnemyBehaviour>().enabled = false;
 	}
 
     public void OnEvent(DepossessEvent arg)

@@ -168,6 +168,7 @@ public class JobTests
 
 		Assert.Same(enemy.GetComponent<UnitController>(), Singleton<PlayerManager>.I.unit);
 		Assert.Equal(PLAYER, enemy.GetComponent<BasicWeapon>().owner);
+		Assert.False(enemy.GetComponent<EnemyBehaviour>().enabled);
 		Assert.Same(Prefabs.possessed, enemy.GetComponent<Renderer>().material);
 		Assert.Same(enemy.transform, Singleton<CameraManager>.I.vCam.Follow);
 		Assert.Equal(ENEMY, body.GetComponent<BasicWeapon>().owner);
