@@ -26,12 +26,12 @@ public class CleaveZone : MonoBehaviour
         if (owner == Allegiance.Ownership.PLAYER)
         {
             gameObject.layer = LayerMask.NameToLayer(PLAYER);
-            lethality.affects = (LayerMask)LayerMask.GetMask(ENEMY);
+            lethality.affects = LayerMask.GetMask(ENEMY);
         }
         else if (owner == Allegiance.Ownership.ENEMY)
         {
             gameObject.layer = LayerMask.NameToLayer(ENEMY);
-            lethality.affects = (LayerMask)LayerMask.GetMask(PLAYER);
+            lethality.affects = LayerMask.GetMask(PLAYER);
         }
     }
     /// <summary>

@@ -9,7 +9,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
     public static T _RawInstance;
 
     /// <summary> Check if singleton instance exists </summary>
-    public static bool HasInstance => (bool)_RawInstance;
+    public static bool HasInstance => _RawInstance;
 
     /// <summary> Singleton instance (lazy init) </summary>
     public static T I
