@@ -49,7 +49,7 @@ public class CleaverWeapon : BasicWeapon
     /// </summary>
     private void FixedUpdate()
     {
-        if (cleaverAnim.GetCurrentAnimatorStateInfo(0).IsName("IdleCleaver"))
+        if (cleaverAnim.GetCurrentAnimatorStateInfo(0).IsName(IDLE_CLEAVER))
         {
             CleaveZone(false);
         }
@@ -58,7 +58,7 @@ public class CleaverWeapon : BasicWeapon
     public void Cleave()
     {
         // A new swing cannot start while the cleave state is still playing.
-        if (!cleaverAnim.GetCurrentAnimatorStateInfo(0).IsName("Cleave"))
+        if (!cleaverAnim.GetCurrentAnimatorStateInfo(0).IsName(CLEAVE))
         {
             cleave.Play();
             cleaverAnim.SetTrigger(CLEAVE);
