@@ -36,8 +36,7 @@ public class EnemyManager : Singleton<EnemyManager>
 		{
 
 			// Gives each spawner a value in 0..99 for prefab choice.
-			int tempRandom = (int)(Random.value * 100f);
-			spawnEnemies.Invoke(tempRandom);
+			spawnEnemies.Invoke((int)(Random.value * 100f));
 		}
 	}
 

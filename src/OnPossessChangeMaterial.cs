@@ -19,8 +19,7 @@ public class OnPossessChangeMaterial : MonoBehaviour,
 
 	private void Start ()
 	{
-		var bw = GetComponent<BasicWeapon>();
-		var ownership = bw.owner;
+		owner = GetComponent<BasicWeapon>().owner;
 	}
 
 	public void OnEvent(PossessEvent arg)

@@ -18,9 +18,7 @@ public class PlayerPossess : MonoBehaviour
 			var offset = new Vector3(p.gameObject.transform.position.x, 1f , p.gameObject.transform.position.z);
 			var bullet = Pool.Get(bulletPrefab, offset, p.gameObject.transform.rotation);
 
-			var wispHolder = bullet.GetComponent<PossessBullet>();
-
-            wisp = wispHolder;
+			wisp = bullet.GetComponent<PossessBullet>();
         }
 	}
 

@@ -43,8 +43,7 @@ public class ShielderAI: EnemyBehaviour
 		// Places the Swarm between the player and where the player aims, minDistance to
 		// maxDistance along that direction.
 		var dir = p.lookTarget.position - p.transform.position;
-		Vector3 dXYZ = dir.normalized;
 		var dist = Random.Range(minDistance, maxDistance);
-		Singleton<Swarm>.I.transform.position = p.transform.position + dXYZ * dist;
+		Singleton<Swarm>.I.transform.position = p.transform.position + dir.normalized * dist;
 	}
 }
