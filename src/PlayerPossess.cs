@@ -15,8 +15,8 @@ public class PlayerPossess : MonoBehaviour
 
 			// Spawned one unit above the ground at the player's X/Z, facing the way the player
 			// faces.
-			var offset = new Vector3(p.gameObject.transform.position.x, 1f , p.gameObject.transform.position.z);
-			var bullet = Pool.Get(bulletPrefab, offset, p.gameObject.transform.rotation);
+			var spawnPosition = new Vector3(p.gameObject.transform.position.x, 1f , p.gameObject.transform.position.z);
+			var bullet = Pool.Get(bulletPrefab, spawnPosition, p.gameObject.transform.rotation);
 
 			wisp = bullet.GetComponent<PossessBullet>();
         }
